@@ -88,6 +88,14 @@ namespace DorsaVia.Updater
 		}
 
 		/// <summary>
+		/// Übersetzt einen String in die gewünschte Sprache (wie GetText).
+		/// </summary>
+		public string Translate( string englishtext )
+		{
+			return GetText( englishtext );
+		}
+
+		/// <summary>
 		/// Gibt die Website für die gewünschte Sprache zurück.
 		/// </summary>
 		/// <returns></returns>

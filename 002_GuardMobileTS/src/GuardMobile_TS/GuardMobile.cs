@@ -836,7 +836,7 @@ namespace GuardMobile_TS
 						MessageBoxIcon.Asterisk,
 						MessageBoxDefaultButton.Button1);
 				}
-				if (UpdateCheckResult == UpdateManager.UpdateResult.Error)
+				if (UpdateCheckResult == UpdateManager.UpdateResult.FailedToConnect)
 				{
 					MessageBox.Show(GuardMobile_core.ConfigManager.myLanguageManager.Translate("Failed to connect!"),
 						GuardMobile_core.ConfigManager.myLanguageManager.Translate("Hint"),
@@ -844,7 +844,7 @@ namespace GuardMobile_TS
 						MessageBoxIcon.Exclamation,
 						MessageBoxDefaultButton.Button1);
 				}
-				if (UpdateCheckResult == UpdateManager.UpdateResult.NoConnection)
+				if (UpdateCheckResult == UpdateManager.UpdateResult.NoInternetConnection)
 				{
 					MessageBox.Show(GuardMobile_core.ConfigManager.myLanguageManager.Translate("Failed to connect!"),
 						GuardMobile_core.ConfigManager.myLanguageManager.Translate("Hint"),

@@ -1,0 +1,9 @@
+namespace DorsaVia.OnlineMaps
+{
+    /// <summary>
+    /// One step of a route in Directions.
+    /// </summary>
+    public class Segment
+    {
+    }
+}
