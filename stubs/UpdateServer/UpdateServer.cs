@@ -39,6 +39,11 @@ namespace Stubs
 			listener.Start();
 		}
 
+		public int Port
+		{
+			get { return ((IPEndPoint)listener.LocalEndpoint).Port; }
+		}
+
 		/// <summary>
 		/// Serves on a background thread; returns at once.
 		/// </summary>

@@ -52,7 +52,7 @@ namespace InTheHand.WindowsMobile.PocketOutlook
 			string folder = Phone.Folder(to.Address);
 			Directory.CreateDirectory(folder);
 			string name = Path.Combine(folder, DateTime.Now.Ticks + "_" + Guid.NewGuid().ToString("N"));
-			File.WriteAllText(name + ".tmp", Phone.OwnNumber + "\n" + body, Encoding.UTF8);
+			File.WriteAllText(name + ".tmp", Phone.OwnNumber + "\n" + body, new UTF8Encoding(false));
 			File.Move(name + ".tmp", name + ".txt");
 		}
 

@@ -51,7 +51,7 @@ namespace GuardMobile_core
 
 		public static void Save()
 		{
-			StreamWriter file = new StreamWriter(settingsFile, false, System.Text.Encoding.UTF8);
+			StreamWriter file = new StreamWriter(settingsFile, false, new System.Text.UTF8Encoding(false));
 			foreach (DictionaryEntry entry in settings)
 			{
 				file.WriteLine(entry.Key + "=" + entry.Value);
