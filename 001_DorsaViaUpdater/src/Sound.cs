@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Media;
+using System.Threading;
 
 namespace DorsaVia.Updater
 {
@@ -10,6 +11,7 @@ namespace DorsaVia.Updater
 	public class Sound
 	{
 		private SoundPlayer player;
+		private Thread playing = null;
 
 		/// <summary>
 		/// Konstruktor.
@@ -21,11 +23,15 @@ namespace DorsaVia.Updater
 		}
 
 		/// <summary>
-		/// Spielt den Sound im Hintergrund ab.
+		/// Spielt den Sound im Hintergrund ab, auf einem eigenen Thread und nicht zweimal zugleich:
+		/// mono's SoundPlayer.Play belegt sonst einen Pool-Thread, solange kein Audiogerät antwortet.
 		/// </summary>
 		public void Play()
 		{
-			player.Play();
+			if( playing != null && playing.IsAlive ) return;
+			playing = new Thread( new ThreadStart( player.PlaySync ) );
+			playing.IsBackground = true;
+			playing.Start();
 		}
 
 		/// <summary>

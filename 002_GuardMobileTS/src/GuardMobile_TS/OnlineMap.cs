@@ -389,7 +389,12 @@ namespace GuardMobile_TS
 
         private void OnlineMap_MouseMove(object sender, MouseEventArgs e)
         {
-            // Example: a move from (100, 100) to (110, 95) pans by (10, -5).
+            // Example: a move from (100, 100) to (110, 95) pans by (10, -5). A stylus moves only
+            // while it is down; a mouse also moves without a button, which is no drag.
+            if (e.Button == MouseButtons.None)
+            {
+                return;
+            }
             mySession.Pan(MousePosition.X - lastMP.X, MousePosition.Y - lastMP.Y);
             lastMP = MousePosition;
             Invalidate();

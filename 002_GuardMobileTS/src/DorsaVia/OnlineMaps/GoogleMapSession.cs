@@ -25,6 +25,8 @@ namespace DorsaVia.OnlineMaps
         // "zoom/x/y" to its ITileBitmap; null while it is being fetched.
         Hashtable myTiles = new Hashtable();
         bool myDisposed = false;
+        Queue myFetchQueue = new Queue();
+        bool myFetching = false;
 
         public int Zoom
         {
@@ -147,8 +149,38 @@ namespace DorsaVia.OnlineMaps
                 myTiles[key] = null;
             }
             string url = String.Format(TileUrl, tileX, tileY, myZoom);
-            ThreadPool.QueueUserWorkItem(new WaitCallback(FetchTile), new object[] { key, url, callback, state });
+            lock (myFetchQueue)
+            {
+                myFetchQueue.Enqueue(new object[] { key, url, callback, state });
+                if (!myFetching)
+                {
+                    // One thread fetches the tiles in turn: mono's web requests stall when many
+                    // run at once.
+                    myFetching = true;
+                    Thread fetcher = new Thread(new ThreadStart(FetchTiles));
+                    fetcher.IsBackground = true;
+                    fetcher.Start();
+                }
+            }
             return null;
+        }
+
+        void FetchTiles()
+        {
+            while (true)
+            {
+                object job;
+                lock (myFetchQueue)
+                {
+                    if (myFetchQueue.Count == 0 || myDisposed)
+                    {
+                        myFetching = false;
+                        return;
+                    }
+                    job = myFetchQueue.Dequeue();
+                }
+                FetchTile(job);
+            }
         }
 
         void FetchTile(object job)
@@ -168,6 +200,7 @@ namespace DorsaVia.OnlineMaps
                     data.Write(buffer, 0, read);
                 }
                 response.Close();
+                data.Position = 0;
                 Bitmap source = new Bitmap(data);
                 Bitmap bitmap = new Bitmap(source);
                 source.Dispose();

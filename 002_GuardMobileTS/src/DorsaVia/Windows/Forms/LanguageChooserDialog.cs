@@ -63,6 +63,8 @@ namespace DorsaVia.Windows.Forms
             // 
             // LB_languages
             // 
+            this.LB_languages.BackColor = System.Drawing.Color.White;
+            this.LB_languages.ForeColor = System.Drawing.Color.Black;
             this.LB_languages.Font = new System.Drawing.Font("Tahoma", 12F, System.Drawing.FontStyle.Regular);
             this.LB_languages.Location = new System.Drawing.Point(20, 50);
             this.LB_languages.Name = "LB_languages";
