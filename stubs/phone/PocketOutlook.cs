@@ -64,7 +64,7 @@ namespace InTheHand.WindowsMobile.PocketOutlook
 			{
 				end = text.Length;
 			}
-			SmsMessage message = new SmsMessage(Phone.OwnNumber, end < text.Length ? text.Substring(end + 1) : "");
+			SmsMessage message = new SmsMessage(Phone.OwnNumber, end < text.Length ? text.Substring(end + 1).TrimEnd('\r', '\n') : "");
 			message.From = new Recipient(text.Substring(0, end).Trim());
 			return message;
 		}
