@@ -36,8 +36,8 @@ namespace DorsaVia.Updater
 					try
 					{						 
 						ergebnis = line.Split( trenner.ToCharArray() );
-						langEN.Add(ergebnis[0]);
 						langDE.Add(ergebnis[1]);
+						langEN.Add(ergebnis[0]);
 					}
 					catch(Exception)
 					{

@@ -84,7 +84,7 @@ namespace DorsaVia.Updater
 		{
 			set
 			{
-				if( value.Trim().Length > 0 && Uri.IsWellFormedUriString( value, UriKind.RelativeOrAbsolute ) )
+				if( value.Trim().Length > 0 && Uri.IsWellFormedUriString( value, UriKind.Absolute ) )
 					webBrowser1.Url = new Uri(value);
 			}
 		}

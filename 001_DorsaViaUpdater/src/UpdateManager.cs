@@ -88,9 +88,16 @@ namespace DorsaVia.Updater
 				request.Method = "GET";
 				HttpWebResponse response = (HttpWebResponse)request.GetResponse();
 				StreamReader mystream = new StreamReader( response.GetResponseStream() );
-				string content = mystream.ReadToEnd();
-				mystream.Close();
-				response.Close();
+				string content;
+				try
+				{
+					content = mystream.ReadToEnd();
+				}
+				finally
+				{
+					mystream.Close();
+					response.Close();
+				}
 
 				string trenner = @";";
 				string[] ergebnis = null;
@@ -200,21 +207,24 @@ namespace DorsaVia.Updater
 		/// </summary>
 		private static void DownloadAndInstallUpdate()
 		{
+			HttpWebResponse response = null;
+			FileStream file = null;
+			DownloadInstallDialog d = null;
 			try
 			{
 				HttpWebRequest request;
 				request = null;				
 				request = (HttpWebRequest)WebRequest.Create(url + filename);
 				request.Method = "GET";
-				HttpWebResponse response = (HttpWebResponse)request.GetResponse();
+				response = (HttpWebResponse)request.GetResponse();
 				Stream stream = response.GetResponseStream();
 
-				FileStream file = new FileStream( homepath + filename, FileMode.Create );
+				file = new FileStream( homepath + Path.GetFileName( filename ), FileMode.Create );
 
 				byte[] buffer = new byte[4096];
 				int bytesread = stream.Read(buffer,0,buffer.Length);
 
-				DownloadInstallDialog d = new DownloadInstallDialog();
+				d = new DownloadInstallDialog();
 				d.Minimum	= 0;
 				d.Maximum	= filesize;
 				d.Show();							
@@ -234,6 +244,7 @@ namespace DorsaVia.Updater
 				if( cancelupdate ) d.StatusText = LanguageManagerClass.GetText("Cancelling download") + "...";
 				stream.Close();
 				file.Close();
+				file = null;
 				d.Close();
 				d.Dispose();
 				d = null;
@@ -241,13 +252,21 @@ namespace DorsaVia.Updater
 				if(!cancelupdate)
 				{
 					Process process = new Process();
-					process.StartInfo = new ProcessStartInfo( homepath + filename,  "");
+					process.StartInfo = new ProcessStartInfo( homepath + Path.GetFileName( filename ),  "");
 					process.Start();
 					Application.Exit();
 				}					
 			}
 			catch(Exception)
 			{
+				if( response != null ) response.Close();
+				if( d != null ) d.Dispose();
+				if( file != null )
+				{
+					file.Close();
+					File.Delete( file.Name );
+				}
+				MessageBox.Show( LanguageManagerClass.GetText("Failed!"), LanguageManagerClass.GetText("Downloading update") );
 			}
 		}
 	}

@@ -12,6 +12,7 @@ namespace GuardMobile.Tests
 	{
 		string mapSender;
 		string mapStatus;
+		int costQuestions;
 
 		public GuardTests()
 		{
@@ -123,6 +124,9 @@ namespace GuardMobile.Tests
 			Assert.Equal("GM#10 Kitchen#Position: 0.000000N,0.000000E,Located/No-GPS-fix", SMSInterceptor.Obey("+491702222", "GM#01 1234#"));
 		}
 
+		/// <summary>
+		/// The first answer is refused at the cost question, which is asked again for the second.
+		/// </summary>
 		[Fact]
 		public void ClientControlLocateOpensTheMapAtTheGuardedPhonesAnswer()
 		{
@@ -140,9 +144,11 @@ namespace GuardMobile.Tests
 				{
 					foreach (Control control in form.Controls)
 					{
-						if (form.GetType().Name == "MessageBoxForm" && control.Text == "Yes")
+						if (form.GetType().Name == "MessageBoxForm" && control.Text == (costQuestions == 0 ? "No" : "Yes"))
 						{
+							costQuestions++;
 							((Button)control).PerformClick();
+							break;
 						}
 					}
 					if (form is OnlineMap && form.Visible)
@@ -156,11 +162,15 @@ namespace GuardMobile.Tests
 			answer.Start();
 
 			new SmsMessage(StandIn.OwnNumber, "GM#01 1234#").Send();
+			Assert.True(StandIn.PumpUntil(delegate() { return costQuestions == 1; }, 10000));
+			Assert.False(StandIn.PumpUntil(delegate() { return mapStatus != null; }, 1000));
+			new SmsMessage(StandIn.OwnNumber, "GM#01 1234#").Send();
 
 			Assert.True(StandIn.PumpUntil(delegate() { return mapStatus != null; }, 10000));
 			answer.Dispose();
 			Assert.Equal("Kitchen(" + StandIn.OwnNumber + ")", mapSender);
 			Assert.Equal("Located", mapStatus);
+			Assert.Equal(2, costQuestions);
 		}
 	}
 }

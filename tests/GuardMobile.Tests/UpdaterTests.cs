@@ -49,6 +49,20 @@ namespace GuardMobile.Tests
 			Assert.Equal("V1.2.2 V1.2.3 " + new DateTime(2026, 12, 1).ToShortDateString() + " 5kB", seenVersions);
 			Assert.InRange(mostProgress, 1, 5000);
 			Assert.Equal(new string('r', 5000), File.ReadAllText(Path.Combine(programFolder, "release.bin")));
+
+			File.Delete(Path.Combine(programFolder, "sub.bin"));
+			answer = Answer(false);
+			UpdateManager.DoUpdateCheck("SUBFOLDER_PRODUCT", "", 1, 0, 0, "EN", false, false);
+			answer.Dispose();
+			Assert.Equal(new string('r', 5000), File.ReadAllText(Path.Combine(programFolder, "sub.bin")));
+		}
+
+		[Fact]
+		public void ARelativeChangesUrlIsNotOpened()
+		{
+			UpdateAvailableDialog dialog = new UpdateAvailableDialog();
+			Assert.Null(Record.Exception(delegate() { dialog.ChangesURL = "updateinfo.php?pid=1"; }));
+			dialog.Dispose();
 		}
 
 		[Fact]
@@ -78,7 +92,8 @@ namespace GuardMobile.Tests
 
 		/// <summary>
 		/// Answers the update dialog with UPDATE, as the user would, and watches the download's
-		/// progress; cancels the download once it has begun when asked to.
+		/// progress; cancels the download once it has begun when asked to. Closes a message, such
+		/// as the one that the release here, which is no program, can't be started.
 		/// </summary>
 		Timer Answer(bool cancel)
 		{
@@ -93,6 +108,11 @@ namespace GuardMobile.Tests
 						seenVersions = Text(form, "LBL_currentversion_value") + " " + Text(form, "LBL_latestversion_value") + " "
 							+ Text(form, "LBL_releasedate") + " " + Text(form, "LBL_filesize");
 						((Button)form.Controls.Find("BTN_update", true)[0]).PerformClick();
+						return;
+					}
+					if (form.GetType().Name == "MessageBoxForm")
+					{
+						form.Close();
 						return;
 					}
 					if (form is DownloadInstallDialog)

@@ -115,9 +115,9 @@ namespace GuardMobile_TS
                 {
                     result = MessageBox.Show(ConfigManager.myLanguageManager.Translate("Using this feature may lead into additional costs, because online maps are used for this feature. Do you want to proceed?"),
                        ConfigManager.myLanguageManager.Translate("Device locator map"), MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2);
-                    // The warning is shown once per process run; answering No also clears the
-                    // flag, so later positions are shown without asking again.
-                    infotextneeded = false;
+                    // Asked again after a No; after a Yes, later positions are shown without asking
+                    // for the rest of the process run.
+                    infotextneeded = result != DialogResult.Yes;
                 }
 
 

@@ -381,7 +381,7 @@ namespace GuardMobile_TS
 						// and this check runs on every paint.
 						MI_clearfail.Enabled = true;
 						Font myFont = new Font(System.Drawing.FontFamily.GenericSansSerif, 8, FontStyle.Bold);
-						g.DrawString(FailLogText, myFont, new SolidBrush(Color.Red), 0, LBL_status.Height);
+						g.DrawString(FailLogText, myFont, Brushes.Red, 0, LBL_status.Height);
 						myFont.Dispose();
 					}
 					else
@@ -395,7 +395,8 @@ namespace GuardMobile_TS
 						Font myFont = new Font(System.Drawing.FontFamily.GenericSansSerif, 36, FontStyle.Bold);
 						string outString = "" + wiggleAlarmInXSeconds;
 						SizeF stringSize = g.MeasureString(outString, myFont);
-						g.DrawString(outString, myFont, new SolidBrush(Color.Red), (this.Width - stringSize.Width) / 2, LBL_status.Height + 5);
+						g.DrawString(outString, myFont, Brushes.Red, (this.Width - stringSize.Width) / 2, LBL_status.Height + 5);
+						myFont.Dispose();
 					}
 					e.Graphics.DrawImage(doubleBuf, 0, 0);
 					g.Dispose();

@@ -259,13 +259,13 @@ namespace GuardMobile_TS
             Point p = mySession.GeocodeToCenterRelativePoint(new Geocode(latitude, longitude));
             p.X += ClientSize.Width / 2;
             p.Y += ClientSize.Height / 2;
-            myGraphics.FillEllipse(new SolidBrush(Color.Red), p.X - 4, p.Y - 4, 8, 8);
-            myGraphics.DrawEllipse(new Pen(Color.Black), p.X - 4, p.Y - 4, 8, 8);
+            myGraphics.FillEllipse(Brushes.Red, p.X - 4, p.Y - 4, 8, 8);
+            myGraphics.DrawEllipse(Pens.Black, p.X - 4, p.Y - 4, 8, 8);
 
             Font myFont = new Font(FontFamily.GenericSansSerif, 12, FontStyle.Bold);
             // Placed just below the top labels and line: 1 + 20 + 16 = 37 pixels down at design
             // size.
-            myGraphics.DrawString("Zoom " + mySession.Zoom, myFont, new SolidBrush(Color.Black), 0, PNL_top.Height + LBL_header.Height + LBL_subheader.Height);
+            myGraphics.DrawString("Zoom " + mySession.Zoom, myFont, Brushes.Black, 0, PNL_top.Height + LBL_header.Height + LBL_subheader.Height);
             myFont.Dispose();
 
             // Copied only after the dot and zoom text are drawn, so both appear on top of the map.
