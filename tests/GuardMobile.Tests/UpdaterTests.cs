@@ -93,7 +93,7 @@ namespace GuardMobile.Tests
 		/// <summary>
 		/// Answers the update dialog with UPDATE, as the user would, and watches the download's
 		/// progress; cancels the download once it has begun when asked to. Closes a message, such
-		/// as the one that the release here, which is no program, can't be started.
+		/// as the one saying that the release here, which is no program, failed to start.
 		/// </summary>
 		Timer Answer(bool cancel)
 		{
