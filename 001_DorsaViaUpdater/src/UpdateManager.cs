@@ -241,6 +241,7 @@ namespace DorsaVia.Updater
 					bytesread = stream.Read(buffer,0,buffer.Length);
 					Application.DoEvents();
 				}
+				if( !cancelupdate && d.Value < filesize ) throw new IOException( "Download incomplete" );
 				if( cancelupdate ) d.StatusText = LanguageManagerClass.GetText("Cancelling download") + "...";
 				stream.Close();
 				file.Close();
