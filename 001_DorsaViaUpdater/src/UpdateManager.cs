@@ -261,12 +261,12 @@ namespace DorsaVia.Updater
 			catch(Exception)
 			{
 				if( response != null ) response.Close();
-				if( d != null ) d.Dispose();
 				if( file != null )
 				{
 					file.Close();
 					File.Delete( file.Name );
 				}
+				if( d != null ) d.Dispose();
 				MessageBox.Show( LanguageManagerClass.GetText("Failed!"), LanguageManagerClass.GetText("Downloading update") );
 			}
 		}

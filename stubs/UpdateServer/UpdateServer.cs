@@ -24,6 +24,7 @@ namespace Stubs
 	{
 		private TcpListener listener;
 		private string releasesFile;
+		private static object drawing = new object();
 
 		public static void Main(string[] args)
 		{
@@ -120,7 +121,11 @@ namespace Stubs
 			if (path.StartsWith("/vt/"))
 			{
 				type = "image/png";
-				return DrawTile(Int32.Parse(args["z"]), Int32.Parse(args["x"]), Int32.Parse(args["y"]));
+				// libgdiplus draws text through pango, which is not thread-safe: one tile at a time.
+				lock (drawing)
+				{
+					return DrawTile(Int32.Parse(args["z"]), Int32.Parse(args["x"]), Int32.Parse(args["y"]));
+				}
 			}
 			string[] release = null;
 			foreach (string line in File.ReadAllLines(releasesFile))

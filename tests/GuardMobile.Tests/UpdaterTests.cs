@@ -98,7 +98,7 @@ namespace GuardMobile.Tests
 		Timer Answer(bool cancel)
 		{
 			Timer timer = new Timer();
-			timer.Interval = 10;
+			timer.Interval = 1;
 			timer.Tick += delegate(object sender, EventArgs e)
 			{
 				foreach (Form form in Application.OpenForms)
