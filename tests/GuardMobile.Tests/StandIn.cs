@@ -29,7 +29,7 @@ namespace GuardMobile.Tests
 				"TEST_PRODUCT;1;2;3;20261201;http://www.vendor-de.example/updater/files/;release.bin;release.bin\n" +
 				"BIG_PRODUCT;2;0;0;20261202;http://www.vendor-de.example/updater/files/;big.bin;big.bin\n" +
 				"SUBFOLDER_PRODUCT;1;1;0;20261203;http://www.vendor-de.example/updater/files/;setup/sub.bin;release.bin\n");
-			File.WriteAllText(Path.Combine(Dir, "release.bin"), new string('r', 5000));
+			File.WriteAllText(Path.Combine(Dir, "release.bin"), new string('r', 500000));
 			File.WriteAllBytes(Path.Combine(Dir, "big.bin"), new byte[16000000]);
 			Stubs.UpdateServer server = new Stubs.UpdateServer(0, Path.Combine(Dir, "releases.csv"));
 			server.Start();

@@ -46,15 +46,15 @@ namespace GuardMobile.Tests
 			answer.Dispose();
 
 			Assert.Equal(UpdateManager.UpdateResult.Ok, result);
-			Assert.Equal("V1.2.2 V1.2.3 " + new DateTime(2026, 12, 1).ToShortDateString() + " 5kB", seenVersions);
-			Assert.InRange(mostProgress, 1, 5000);
-			Assert.Equal(new string('r', 5000), File.ReadAllText(Path.Combine(programFolder, "release.bin")));
+			Assert.Equal("V1.2.2 V1.2.3 " + new DateTime(2026, 12, 1).ToShortDateString() + " 500kB", seenVersions);
+			Assert.InRange(mostProgress, 1, 500000);
+			Assert.Equal(new string('r', 500000), File.ReadAllText(Path.Combine(programFolder, "release.bin")));
 
 			File.Delete(Path.Combine(programFolder, "sub.bin"));
 			answer = Answer(false);
 			UpdateManager.DoUpdateCheck("SUBFOLDER_PRODUCT", "", 1, 0, 0, "EN", false, false);
 			answer.Dispose();
-			Assert.Equal(new string('r', 5000), File.ReadAllText(Path.Combine(programFolder, "sub.bin")));
+			Assert.Equal(new string('r', 500000), File.ReadAllText(Path.Combine(programFolder, "sub.bin")));
 		}
 
 		[Fact]
@@ -98,7 +98,7 @@ namespace GuardMobile.Tests
 		Timer Answer(bool cancel)
 		{
 			Timer timer = new Timer();
-			timer.Interval = 1;
+			timer.Interval = 10;
 			timer.Tick += delegate(object sender, EventArgs e)
 			{
 				foreach (Form form in Application.OpenForms)
