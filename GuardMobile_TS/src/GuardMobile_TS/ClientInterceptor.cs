@@ -128,14 +128,14 @@ namespace GuardMobile_TS
                     if (om == null) om = new OnlineMap();
 
 
-                    // Sequenz starten: Längengrad, Breitengrad
-                    double GrabsLength = Double.Parse(DorsaVia.Core.ReplaceFloatPointChar(location.Substring(0, location.IndexOf(",") - 1)));
+                    // Sequenz starten: Breitengrad, Längengrad
+                    double latitude = Double.Parse(DorsaVia.Core.ReplaceFloatPointChar(location.Substring(0, location.IndexOf(",") - 1)));
                     location = location.Substring(location.IndexOf(",") + 1);
-                    double Lat = Double.Parse(DorsaVia.Core.ReplaceFloatPointChar(location.Substring(0, location.IndexOf(",") - 1)));
+                    double longitude = Double.Parse(DorsaVia.Core.ReplaceFloatPointChar(location.Substring(0, location.IndexOf(",") - 1)));
                     location = location.Substring(location.IndexOf(",") + 1);
 
                     om.SetText(ConfigManager.myLanguageManager.Translate("Device locator map").ToUpper(), sender, location);
-                    om.SetCenter(GrabsLength, Lat); // Breiten und Längengrad
+                    om.SetCenter(latitude, longitude); // Breiten und Längengrad
                     om.ShowDialog();
                 }
             }
