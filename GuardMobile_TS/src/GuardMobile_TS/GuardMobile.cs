@@ -200,7 +200,7 @@ namespace GuardMobile_TS
             // 
             this.MI_clearfail.Enabled = false;
             this.MI_clearfail.Text = "Clear fail log";
-            this.MI_clearfail.Click += new System.EventHandler(this.CMI_clearfail_Click);
+            this.MI_clearfail.Click += new System.EventHandler(this.MI_clearfail_Click);
             // 
             // MI_wigglealarm
             // 
@@ -701,7 +701,7 @@ namespace GuardMobile_TS
 			}
 		}
 
-		private void CMI_clearfail_Click(object sender, System.EventArgs e)
+		private void MI_clearfail_Click(object sender, System.EventArgs e)
 		{
 			if (CheckForProceedAllowed())
 			{
