@@ -82,9 +82,7 @@ namespace DorsaVia.Updater
 							
 			try
 			{
-				HttpWebRequest request;
-				request = null;				
-				request = (HttpWebRequest)WebRequest.Create("http://www.vendor-de.example/updater/check.php?pid=" + productid + "&custom=" + custom );
+				HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://www.vendor-de.example/updater/check.php?pid=" + productid + "&custom=" + custom );
 				request.Method = "GET";
 				HttpWebResponse response = (HttpWebResponse)request.GetResponse();
 				StreamReader mystream = new StreamReader( response.GetResponseStream() );
@@ -212,9 +210,7 @@ namespace DorsaVia.Updater
 			DownloadInstallDialog d = null;
 			try
 			{
-				HttpWebRequest request;
-				request = null;				
-				request = (HttpWebRequest)WebRequest.Create(url + filename);
+				HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url + filename);
 				request.Method = "GET";
 				response = (HttpWebResponse)request.GetResponse();
 				Stream stream = response.GetResponseStream();
